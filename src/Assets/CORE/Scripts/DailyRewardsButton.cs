@@ -1,0 +1,8 @@
+using UnityEngine;
+using UnityEngine.UI;
+using DG.Tweening;
+using TMPro;
+
+public class DailyRewardsButton : MonoBehaviour 
+{
+}
