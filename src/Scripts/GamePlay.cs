@@ -36,11 +36,11 @@ public class GamePlay : MonoBehaviour {
     public SpriteRenderer background;
     public Texture feverColorTexture;
     [HideInInspector]public Material sphereColorMaterial;
-    [HideInInspector]public Material obstacleMaterial;
+    public Material obstacleMaterial;
     [HideInInspector]public Color normalColor;
-    [HideInInspector]public Color feverColor;
+    public Color feverColor;
     [HideInInspector] public Color obstacleNormalColor;
-    [HideInInspector] public Color obstaclefeverColor;
+    public Color obstaclefeverColor;
 
     [HideInInspector]public Platform platform;
     [HideInInspector]public Player player;
@@ -61,6 +61,7 @@ public class GamePlay : MonoBehaviour {
 
     void Awake() {
         Instance = this;
+        obstacleNormalColor = obstacleMaterial.color;
     }
 
     void Start() {

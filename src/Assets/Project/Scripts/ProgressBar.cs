@@ -92,7 +92,7 @@ public class ProgressBar : MonoBehaviour
     public void ShowFever()
     {
         showFever = true;
-        if (GameStats.type == ChallengeType.Score)
+        if (GameStats.type == GameType.Classic)
         {
             UpdateScore();
         }
@@ -101,7 +101,7 @@ public class ProgressBar : MonoBehaviour
     public void HideFever()
     {
         showFever = false;
-        if (GameStats.type == ChallengeType.Score)
+        if (GameStats.type == GameType.Classic)
         {
             UpdateScore();
         }

@@ -28,6 +28,7 @@ public class UI : MonoBehaviour
         endGame.SetActive(false);
 
         GamePlay.Instance.Reset();
+        dailyRewards.Check();
         VoodooSauce.ShowBanner(null);
     }
 

@@ -1,0 +1,9 @@
+public enum GameType
+{
+    Classic,
+    Normal = Classic,
+    ChallengeFnish,
+    ChallengeCollectBalls,
+    ChallengeDestroyObstacles,
+    ChallengeSnakeSize
+}

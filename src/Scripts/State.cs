@@ -1,0 +1,8 @@
+public enum State
+{
+    Initial,
+    Starting,
+    Playing,
+    Ended,
+    Won
+}
