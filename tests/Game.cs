@@ -50,8 +50,9 @@ static class Game
     public static T Find<T>(string name) { return Engine.Find(name).GetComponent<T>(); }
 
     // Plays the platform the snake is on as a steady finger would: each sphere rides the jump, is
-    // released at its top (or early, when it should fall short) and meets the ring where it flies by.
-    public static string PassPlatform(bool releaseEarly = false)
+    // released at its top (the first `early` ones too soon, so that they fall short) and meets the ring
+    // where it flies by; with `gem`, the second one in meets a gem on its way.
+    public static string PassPlatform(int early = 0, bool gem = false)
     {
         int platform = GameStats.spawnCounterTotal;
         float start = (platform - 1) * 48f;
@@ -65,8 +66,16 @@ static class Game
                 if (s == null || s.exploded || !s.gameObject.activeSelf) continue;
                 float z = s.transform.position.z - start;
                 if (!s.isOnJump && !s.isReleased && z >= 34f) log.Append(Run("contact " + i + " Jump"));
-                else if (s.isOnJump && z >= (releaseEarly ? 34.5f : 37f)) log.Append(Run("contact " + i + " JumpEnd"));
-                else if (s.isReleased && z >= 47f) log.Append(Run("contact " + i + " RingCollider"));
+                else if (s.isOnJump && z >= (early > 0 ? 34.5f : 37f))
+                {
+                    early--;
+                    log.Append(Run("contact " + i + " JumpEnd"));
+                }
+                else if (s.isReleased && z >= 47f)
+                {
+                    if (gem && GameStats.spheresIn == 1) log.Append(Run("contact " + i + " Gem"));
+                    log.Append(Run("contact " + i + " RingCollider"));
+                }
             }
             log.Append(Run("frames 1").Split('\n').Where(l => !l.StartsWith("[")).Select(l => l + "\n").Aggregate("", string.Concat));
         }
