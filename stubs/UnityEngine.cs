@@ -372,6 +372,11 @@ namespace UnityEngine
             Engine.Later(time, this, () => Engine.Call(this, methodName));
         }
 
+        public void CancelInvoke()
+        {
+            Engine.timers.RemoveAll(t => t.owner == this);
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             Resume(routine);

@@ -36,6 +36,7 @@ public class Sphere : MonoBehaviour
     public void Reset(Snake onSnake)
     {
         snake = onSnake;
+        CancelInvoke(); // a despawn still pending from its last use
 
         gameObject.layer = 11;// Player's sphere
         isReleased = false;
