@@ -115,20 +115,23 @@ public static class Scene
         Platform platform = platformObject.AddComponent<Platform>();
         platform.meshes = new[] { Mesh(Obj("Ground", platformObject, z: 24f), platformMaterial) };
         platform.winParticles = Particles("WinParticles", platformObject);
-        platform.sphereToCollects = new SphereToCollect[5];
-        for (int i = 0; i < 5; i++)
+        platform.sphereToCollects = new SphereToCollect[10];
+        for (int i = 0; i < 10; i++)
         {
-            GameObject ball = Obj("Ball" + (i + 1), platformObject, i % 2 == 0 ? 0f : 1f, 0f, 6f + i * 1.5f, 9);
+            GameObject ball = Obj("Ball" + (i + 1), platformObject, i % 3 - 1f, 0f, 5f + i, 9);
             Col(ball, true);
             platform.sphereToCollects[i] = ball.AddComponent<SphereToCollect>();
             platform.sphereToCollects[i].mesh = Mesh(ball, skins[0]);
             platform.sphereToCollects[i].index = i;
         }
-        Col(Obj("Booster", platformObject, 0f, 0f, 15f, 9), true);
-        GameObject obstacleObject = Obj("Obstacle", platformObject, 0f, 0f, 21f, 9);
-        Mesh(obstacleObject, obstacleMaterial);
-        obstacleObject.AddComponent<Obstacle>().coll = Col(obstacleObject, false);
-        Col(Obj("Gap", platformObject, -1f, 0f, 27f, 14), true);
+        Col(Obj("Booster", platformObject, 0f, 0f, 16f, 9), true);
+        for (int i = 0; i < 4; i++)
+        {
+            GameObject obstacleObject = Obj("Obstacle" + (i + 1), platformObject, i % 2 == 0 ? -1.2f : 1.2f, 0f, 19f + i * 2f, 9);
+            Mesh(obstacleObject, obstacleMaterial);
+            obstacleObject.AddComponent<Obstacle>().coll = Col(obstacleObject, false);
+        }
+        Col(Obj("Gap", platformObject, 1.2f, 0f, 28f, 14), true);
         Col(Obj("Jump", platformObject, 0f, 0f, 34f, 8), false);
         Col(Obj("JumpEnd", platformObject, 0f, 3f, 37f, 8), true);
 

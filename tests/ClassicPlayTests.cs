@@ -35,16 +35,16 @@ public class ClassicPlayTests
         Assert.Equal(7, GameStats.spheresCount);
         Assert.Equal("7", Game.Find<TMPro.TextMeshPro>("Count").text);
 
-        Assert.Contains("Sound: hitObstacle", Game.Run("contact 0 Obstacle"));
+        Assert.Contains("Sound: hitObstacle", Game.Run("contact 0 Obstacle1"));
         Game.Run("contact 1 Gap", "frames 1");
         Assert.Equal(5, GameStats.spheresCount);
         Assert.Equal("5", Game.Find<TMPro.TextMeshPro>("Count").text);
         Assert.True(GamePlay.Instance.allSpheres[1].rigid.useGravity);
 
         GameStats.isFever = true;
-        Game.Run("contact 2 Obstacle", "frames 20");
+        Game.Run("contact 2 Obstacle2", "frames 20");
         Assert.Equal(5, GameStats.spheresCount);
-        Assert.Null(Engine.Find("Obstacle"));
+        Assert.Null(Engine.Find("Obstacle2"));
         GameStats.isFever = false;
 
         foreach (int i in new[] { 2, 3, 4, 5, 6 }) Game.Run("contact " + i + " Gap");

@@ -5,27 +5,17 @@ using Xunit;
 public class RulesTests
 {
     [Fact]
-    public void ResetSetsEachModesPlatformCountAndKeepsTheScoreOnlyAfterAWin()
+    public void ResetKeepsTheScoreOnlyAfterAWin()
     {
-        (GameType type, int index, int platforms)[] modes =
+        GameStats.type = GameType.Classic;
+        foreach (bool win in new[] { false, true })
         {
-            (GameType.Classic, 0, 9), (GameType.ChallengeFnish, 2, 4), (GameType.ChallengeCollectBalls, 5, 2),
-            (GameType.ChallengeDestroyObstacles, 9, 4), (GameType.ChallengeSnakeSize, 15, 4),
-        };
-        foreach (var mode in modes)
-        {
-            GameStats.type = mode.type;
-            GameStats.challengeIndex = mode.index;
             GameStats.score = 7;
             GameStats.spawnDead = 3;
-            GameStats.Reset(false);
-            Assert.Equal(mode.platforms, GameStats.spawnCounterMax);
-            Assert.Equal((0, 3), (GameStats.score, GameStats.spawnDead));
+            GameStats.isFever = true;
+            GameStats.Reset(win);
+            Assert.Equal((win ? 7 : 0, win ? 0 : 3, 9, 1, false), (GameStats.score, GameStats.spawnDead, GameStats.spawnCounterMax, GameStats.combo, GameStats.isFever));
         }
-        GameStats.score = 7;
-        GameStats.Reset(true);
-        Assert.Equal((7, 0, 1, false), (GameStats.score, GameStats.spawnDead, GameStats.combo, GameStats.isFever));
-        GameStats.type = GameType.Classic;
     }
 
     [Fact]

@@ -84,6 +84,7 @@ public class ChallengesUI : MonoBehaviour
     {
         if(GameStats.type != GameType.Normal)
         {
+            GameStats.type = GameType.Normal; // the menu's level is a classic one
             GamePlay.Instance.Reset();
         }
 
