@@ -123,6 +123,9 @@ public class ClassicPlayTests
         Assert.Equal("level complete", Game.Find<TMPro.TextMeshProUGUI>("LevelComplete").text);
         Assert.Equal("2", Game.Find<TMPro.TextMeshProUGUI>("LevelFrom").text);
         Assert.Equal("3", Game.Find<TMPro.TextMeshProUGUI>("LevelTo").text);
+        Game.Restart();
+        Assert.Equal("2", Game.Find<TMPro.TextMeshProUGUI>("LevelFrom").text);
+        Assert.Equal("3.29k", Game.Find<TMPro.TextMeshProUGUI>("MenuScoreBest").text);
 
         Game.Start(cohort: "Levels countdown");
         Assert.Equal("100", Game.Find<TMPro.TextMeshProUGUI>("LevelFrom").text);

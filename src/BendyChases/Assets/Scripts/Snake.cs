@@ -67,7 +67,6 @@ public class Snake : MonoBehaviour
 
     public void HitBooster(Vector3 position)
     {
-        SoundBase.PlayOneShot(SoundBase.Instance.collect);
         Grow(5);
     }
 
