@@ -115,6 +115,7 @@ public class ClassicPlayTests
         string output = Game.PassPlatform();
 
         Assert.Contains("Sound: gameWin", output);
+        Assert.Contains("Social: report 2 to level refused, no signed-in user", output);
         Assert.Contains("[state Won | mode Classic | level 2", output);
         Assert.True(GameStats.score > score);
         Assert.Equal(GameStats.score, Main.scoreBest);
