@@ -158,8 +158,8 @@ public static class Host
         }
         Vector3 va = a.GetComponent<Rigidbody>()?.velocity ?? Vector3.zero, vb = b.GetComponent<Rigidbody>()?.velocity ?? Vector3.zero;
         string name = enter ? "OnCollisionEnter" : "OnCollisionExit";
-        a.SendMessage(name, new Collision { gameObject = b, collider = cb, relativeVelocity = va - vb });
-        b.SendMessage(name, new Collision { gameObject = a, collider = ca, relativeVelocity = vb - va });
+        a.SendMessage(name, new Collision { gameObject = b, relativeVelocity = va - vb });
+        b.SendMessage(name, new Collision { gameObject = a, relativeVelocity = vb - va });
     }
 
     static void Show(GameObject target)

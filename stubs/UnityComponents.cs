@@ -96,7 +96,6 @@ namespace UnityEngine
     public class Collision
     {
         public GameObject gameObject;
-        public Collider collider;
         public Vector3 relativeVelocity;
     }
 
