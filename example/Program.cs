@@ -1,5 +1,6 @@
 // The host: does Unity's part for the game, loading the scene, running frames and turning typed commands into touches, clicks and contacts.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -120,7 +121,7 @@ public static class Host
             return;
         }
         int args = arg == null ? 0 : 1;
-        var component = target.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == target)
+        var component = Own(target)
             .FirstOrDefault(c => Engine.Method(c.GetType(), method, args)?.IsPublic == true)
             ?? throw new HostError("no method " + method + " with " + args + " argument(s) on " + target.name);
         MethodInfo m = Engine.Method(component.GetType(), method, args);
@@ -162,10 +163,15 @@ public static class Host
         b.SendMessage(name, new Collision { gameObject = a, relativeVelocity = vb - va });
     }
 
+    static IEnumerable<Component> Own(GameObject target)
+    {
+        return target.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == target);
+    }
+
     static void Show(GameObject target)
     {
         Console.WriteLine(target.name + ": " + (target.activeInHierarchy ? "active" : "inactive") + ", layer " + target.layer + ", at " + target.transform.position);
-        foreach (Component c in target.GetComponentsInChildren<Component>(true).Where(c => c.gameObject == target))
+        foreach (Component c in Own(target))
         {
             var values = c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public)
                 .Where(f => f.FieldType.IsPrimitive || f.FieldType.IsEnum || f.FieldType == typeof(string) || f.FieldType == typeof(Color) || typeof(UnityEngine.Object).IsAssignableFrom(f.FieldType) && !typeof(Component).IsAssignableFrom(f.FieldType) && f.FieldType != typeof(GameObject))

@@ -109,8 +109,6 @@ namespace DG.Tweening
         List<(float at, Tween tween)> items = new List<(float, Tween)>();
         float lastStart;
 
-        public Sequence() { loopType = LoopType.Restart; }
-
         public Sequence Append(Tween tween) { lastStart = duration; return Join(tween); }
         public Sequence AppendInterval(float interval) { duration += interval; return this; }
 
@@ -157,11 +155,9 @@ namespace DG.Tweening
 
         internal static void Clear() { running.Clear(); }
 
-        internal static int Kill(object target, bool complete)
+        internal static void Kill(object target, bool complete)
         {
-            List<Tween> found = running.Where(t => t.target == target && !t.killed).ToList();
-            foreach (Tween tween in found) tween.Kill(complete);
-            return found.Count;
+            foreach (Tween tween in running.Where(t => t.target == target).ToList()) tween.Kill(complete);
         }
     }
 
@@ -289,6 +285,6 @@ namespace DG.Tweening
             return To(i, () => new[] { i.fillAmount }, f => i.fillAmount = f[0], new[] { to }, duration);
         }
 
-        public static int DOKill(this Object target, bool complete = false) { return DOTween.Kill(target, complete); }
+        public static void DOKill(this Object target, bool complete = false) { DOTween.Kill(target, complete); }
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for Lean Localization (Lean.Localization): phrases looked up by name, the name itself where no translation is known.
-using System.Collections.Generic;
+// Stand-in for Lean Localization (Lean.Localization): no translations are loaded, so a phrase is its own name.
 using TMPro;
 using UnityEngine;
 
@@ -7,11 +6,9 @@ namespace Lean.Localization
 {
     public static class LeanLocalization
     {
-        public static Dictionary<string, string> translations = new Dictionary<string, string>();
-
         public static string GetTranslationText(string name)
         {
-            return translations.TryGetValue(name, out string text) ? text : name;
+            return name;
         }
     }
 

@@ -58,9 +58,8 @@ namespace UnityEngine
         public class MainModule { public Color startColor; }
 
         public MainModule main = new MainModule();
-        public bool isPlaying;
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
+        public void Stop() { }
     }
 
     public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
@@ -113,11 +112,10 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool isPlaying;
 
         public void PlayOneShot(AudioClip clip, float volume = 1f) { Console.WriteLine("Sound: " + clip?.name); }
-        public void Play() { isPlaying = true; Console.WriteLine("Music: " + clip?.name); }
-        public void Stop() { isPlaying = false; }
+        public void Play() { Console.WriteLine("Music: " + clip?.name); }
+        public void Stop() { }
     }
 }
 

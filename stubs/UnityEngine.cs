@@ -75,9 +75,9 @@ namespace UnityEngine
             DG.Tweening.DOTween.Clear();
         }
 
-        public static IEnumerable<T> All<T>(bool inactive = false) where T : class
+        public static IEnumerable<T> All<T>() where T : class
         {
-            return roots.ToList().SelectMany(r => r.Tree(inactive)).SelectMany(g => g.components.OfType<T>());
+            return roots.ToList().SelectMany(r => r.Tree(false)).SelectMany(g => g.components.OfType<T>());
         }
 
         public static GameObject Find(string name)
@@ -157,8 +157,7 @@ namespace UnityEngine
 
         static T Clone<T>(T original, Transform parent, (Vector3, Quaternion)? place) where T : Object
         {
-            GameObject source = original is Component c ? c.gameObject : original as GameObject;
-            if (source == null) return (T)original.MemberwiseClone();
+            GameObject source = original is Component c ? c.gameObject : (GameObject)(Object)original;
             var map = new Dictionary<Object, Object>();
             GameObject copy = source.Copy(map, parent);
             foreach (KeyValuePair<Object, Object> pair in map.Where(p => p.Key is Component && !(p.Key is Transform)).ToList())
@@ -215,7 +214,6 @@ namespace UnityEngine
             Engine.roots.Add(this);
         }
 
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
         public bool activeInHierarchy { get { return active && !destroyed && (transform.parentT == null || transform.parentT.gameObject.activeInHierarchy); } }
 
@@ -377,10 +375,9 @@ namespace UnityEngine
             Engine.timers.RemoveAll(t => t.owner == this);
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine)
         {
             Resume(routine);
-            return new Coroutine();
         }
 
         void Resume(IEnumerator routine)
@@ -390,8 +387,6 @@ namespace UnityEngine
             Engine.Later(wait, this, () => Resume(routine));
         }
     }
-
-    public class Coroutine { }
 
     public class WaitForSeconds
     {

@@ -86,16 +86,21 @@ public class EndScreenTests
         Assert.Equal(0.5f, GamePlay.Instance.player.transform.position.z, 2);
     }
 
-    [Fact]
-    public void OnEveryThirdLevelTheSkipCohortSkipsALostBoss()
+    static void ReachTheBossOfLevelThree(string cohort)
     {
-        Game.Start(cohort: "Skip boss level");
+        Game.Start(cohort);
         Main.level = 3;
         Game.Restart();
         GameStats.spawnCounterMax = 1; // a level of one platform before the boss
         Game.Run("click UI Play", "touch 540", "frames 1");
         Game.PassPlatform();
         Game.Run("frames 100");
+    }
+
+    [Fact]
+    public void OnEveryThirdLevelTheSkipCohortSkipsALostBoss()
+    {
+        ReachTheBossOfLevelThree("Skip boss level");
         Transform lid = ((RingsBoss)GamePlay.Instance.rings).openers[0].lid1;
         Game.Run("frames 30");
         float opened = lid.localScale.x;
@@ -110,13 +115,8 @@ public class EndScreenTests
         Assert.Contains("JavaInf: video ad VIDEO_AD_1", output);
         Assert.Contains("[state Won | mode Classic | level 4", output);
 
-        Game.Start();
-        Main.level = 3;
-        Game.Restart();
-        GameStats.spawnCounterMax = 1;
-        Game.Run("click UI Play", "touch 540", "frames 1");
-        Game.PassPlatform();
-        Game.Run("frames 300");
+        ReachTheBossOfLevelThree(null);
+        Game.Run("frames 200");
         Assert.Equal(0f, ((RingsBoss)GamePlay.Instance.rings).openers[0].lid1.localScale.x);
         Game.PassPlatform(early: 1);
         Game.Run("frames 30");

@@ -49,6 +49,8 @@ static class Game
 
     public static T Find<T>(string name) { return Engine.Find(name).GetComponent<T>(); }
 
+    public static string Text(string name) { return Find<TMPro.TMP_Text>(name).text; }
+
     // Plays the platform the snake is on as a steady finger would: each sphere rides the jump, is
     // released at its top (the first `early` ones too soon, so that they fall short) and meets the ring
     // where it flies by; with `gem`, the second one in meets a gem on its way.

@@ -4,15 +4,13 @@ using Xunit;
 
 public class MenuTests
 {
-    static string Text(string name) { return Game.Find<TMPro.TMP_Text>(name).text; }
-
     [Fact]
     public void ChosenSkinsAndBackgroundsAreWornAndLockedOnesWaitForTheirLevelOrAVideo()
     {
         Game.Start();
         Assert.Contains("open skins", Game.Run("click Menu Skins"));
-        Assert.Equal("Level 3", Text("Skin3Title"));
-        Assert.Equal("Watch AD", Text("Skin4Title"));
+        Assert.Equal("Level 3", Game.Text("Skin3Title"));
+        Assert.Equal("Watch AD", Game.Text("Skin4Title"));
         Game.Run("click Skins Set Skin3");
         Assert.Equal(0, Main.skin);
 
@@ -21,7 +19,7 @@ public class MenuTests
         Assert.True(Game.Find<UnityEngine.UI.Image>("Skin4Setter").enabled == false && !Game.Find<SkinsButton>("Skin4").isLocked);
         Game.Run("click Skins ActivateBackground");
         Assert.False(Engine.Find("SkinsList").activeSelf);
-        Assert.Equal("Level 2", Text("Background2Title"));
+        Assert.Equal("Level 2", Game.Text("Background2Title"));
         Game.Run("click Skins BgSetWatchRV Background3");
         Assert.Equal(2, Main.background);
 
@@ -70,7 +68,7 @@ public class MenuTests
     {
         Game.Start();
         Assert.Contains("livesbar", Game.Run("click LivesBar Show"));
-        Assert.Equal("0", Text("LivesCount"));
+        Assert.Equal("0", Game.Text("LivesCount"));
         Assert.Contains("purchase of buylifes failed", Game.Run("click LivesBar BuyMoreLives"));
         Assert.DoesNotContain("livesbar", Game.Run("click LivesBar Hide"));
     }
