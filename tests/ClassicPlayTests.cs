@@ -47,7 +47,11 @@ public class ClassicPlayTests
         Assert.Null(Engine.Find("Obstacle2"));
         GameStats.isFever = false;
 
-        foreach (int i in new[] { 2, 3, 4, 5, 6 }) Game.Run("contact " + i + " Gap");
+        Game.Run("frames 150", "contact 2 Ball2", "frames 30");
+        Assert.Same(GamePlay.Instance.allSpheres[1], GamePlay.Instance.allSpheres[7]);
+        Assert.Equal(0f, GamePlay.Instance.allSpheres[7].transform.position.y, 2);
+
+        foreach (int i in new[] { 2, 3, 4, 5, 6, 7 }) Game.Run("contact " + i + " Gap");
         Assert.Contains("[state Ended", Game.Run("frames 20"));
         Assert.True(Engine.Find("EndGame").activeSelf);
     }

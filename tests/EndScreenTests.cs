@@ -131,7 +131,7 @@ public class EndScreenTests
         {
             Game.Start();
             Game.Run("click UI Play", "touch 540", "frames 1");
-            while (!Engine.Find("MidGame").activeSelf)
+            while (!Engine.Find("MidGame").activeSelf && GameStats.state != State.Ended)
             {
                 Game.PassPlatform();
                 Game.Run("frames 100");

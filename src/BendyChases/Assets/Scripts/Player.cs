@@ -52,7 +52,6 @@ public class Player : MonoBehaviour
         {
             var sphere = EZ_PoolManager.Spawn(sphere_prefab.transform, transform.position, Quaternion.identity).GetComponent<Sphere>();
             sphere.Reset(snake);
-            sphere.rigid.useGravity = false; // on the snake it rides the path
             snake.spheres.Add(sphere);
             GamePlay.Instance.allSpheres.Add(sphere);
             GameStats.spheresCount++;

@@ -57,6 +57,7 @@ public class Sphere : MonoBehaviour
         // Reset physic
         rigid.isKinematic = true;
         rigid.isKinematic = false;
+        rigid.useGravity = false; // a jump or a gap turned it on; on the snake it rides the path
 
         // Reset collider
         coll.enabled = true;
