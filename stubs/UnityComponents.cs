@@ -21,7 +21,6 @@ namespace UnityEngine
         public static Camera main;
         public float fieldOfView = 60f;
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-        public int pixelWidth { get { return Screen.width; } }
 
         public Vector3 ScreenToWorldPoint(Vector3 position)
         {

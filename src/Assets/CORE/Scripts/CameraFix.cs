@@ -8,8 +8,6 @@ public class CameraFix : MonoBehaviour
 
     void Start()
     {
-        float width = main.pixelWidth;
-
         if(main.aspect < (9.0f / 16.0f))
         {
             main.fieldOfView = 69;

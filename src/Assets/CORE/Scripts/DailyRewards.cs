@@ -70,8 +70,7 @@ public class DailyRewards : MonoBehaviour
 
     public void Check()
     {
-        var ts = timestamp;
-        if (ts.Date != DateTime.Now.Date && day <= 7)
+        if (timestamp.Date != DateTime.Now.Date && day <= 7)
         {
             isActive = true;
             gameObject.SetActive(true);

@@ -239,13 +239,11 @@ public class Sphere : MonoBehaviour
         }
         else if (!isReleased)
         {
-            var currentPos = transform.position;
-            position.y = currentPos.y;
+            position.y = transform.position.y;
         }
         else
         {
-            var currentPos = transform.position;
-            position.y = currentPos.y;
+            position.y = transform.position.y;
             position.z = transform.position.z;
         }
 
@@ -346,7 +344,6 @@ public class Sphere : MonoBehaviour
         {
             snake.ChangePivot();
         }
-        float dz = gapPosition.x - transform.position.x;
         rigid.useGravity = true;
         rigid.velocity = gapPosition - transform.position;
         mesh.material = new Material(mesh.material);
