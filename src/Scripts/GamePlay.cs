@@ -226,7 +226,7 @@ public class GamePlay : MonoBehaviour {
         mainCamera.transform.position = new Vector3(0, 2.5f, -5.5f + GameStats.spawnCounterTotal * 48f);
         GameStats.ResetRevive();
         ProgressBar.Instance.Reset();
-        ProgressBar.Instance.UpdateProgress((float)GameStats.spawnCounter / (float)GameStats.spawnCounterMax, false);
+        ProgressBar.Instance.UpdateProgress((float)GameStats.spawnCounter / GameStats.spawnCounterMax, false);
         CreateBulk();
         if (isFever) {
             SetFever();
@@ -266,7 +266,7 @@ public class GamePlay : MonoBehaviour {
         isTouchDown = false;
         Vector3 position = Vector3.forward * (GameStats.spawnCounterTotal * 48f);
         Quaternion rotation = Quaternion.Euler(-45f, 0f, 0f);
-        platform = Instantiate(platform_prefab, Vector3.zero + position, Quaternion.identity).GetComponent<Platform>();
+        platform = Instantiate(platform_prefab, position, Quaternion.identity).GetComponent<Platform>();
         player = Instantiate(player_prefab, new Vector3(0f, 0f, 0.5f) + position, Quaternion.identity).GetComponent<Player>();
         allSpheres.Clear();
         if (GameStats.spheresIn == 0) {
@@ -363,7 +363,7 @@ public class GamePlay : MonoBehaviour {
                     GameStats.score += 1;
                     ProgressBar.Instance.UpdateChallenge();
                 }
-                ProgressBar.Instance.UpdateProgress((float)GameStats.spawnCounter / (float)GameStats.spawnCounterMax, true);
+                ProgressBar.Instance.UpdateProgress((float)GameStats.spawnCounter / GameStats.spawnCounterMax, true);
                 if (GameStats.type == GameType.Classic || GameStats.spawnCounter != GameStats.spawnCounterMax) {
                     MoveToNextPlatform();
                 } else if (GameStats.score < GameStats.challengeToScore) {

@@ -49,7 +49,7 @@ public class BossBar : MonoBehaviour
             currentAmount++;
         }
         
-        float value = Mathf.Clamp(1 - ((float)currentAmount / (float)maxAmount), 0, 1);
+        float value = Mathf.Clamp(1 - ((float)currentAmount / maxAmount), 0, 1);
         if (animated)
         {
             fill.DOFillAmount(value, 0.25f);

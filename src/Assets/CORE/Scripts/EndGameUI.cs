@@ -14,7 +14,7 @@ public class EndGameUI : MonoBehaviour
 
     void OnEnable()
     {
-        base.transform.Find("Revive").gameObject.SetActive(false);
+        transform.Find("Revive").gameObject.SetActive(false);
         scoreBestLabel.text = Main.scoreBest.ToCurrency();
 
         showRevive = VoodooSauce.IsRewardedVideoAvailable() && !GameStats.revived;

@@ -50,11 +50,11 @@ public class RingsFunnel : Rings
         }
 
         transform.DOKill();
-        rotator.transform.DOKill();
-        rotator.transform.DOLocalRotate(Vector3.zero, 0.5f);
+        rotator.DOKill();
+        rotator.DOLocalRotate(Vector3.zero, 0.5f);
 
-        ring.transform.DOKill();
-        ring.transform.DOLocalRotate(Vector3.zero, 1.0f);
+        ring.DOKill();
+        ring.DOLocalRotate(Vector3.zero, 1.0f);
 
         transform.DOBlendableMoveBy(new Vector3(0, -3, -3), 1.0f);
 

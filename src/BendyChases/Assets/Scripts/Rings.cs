@@ -155,7 +155,7 @@ public class Rings : MonoBehaviour
         plus.transform.SetParent(Camera.main.transform);
         plus.transform.position = new Vector3(posX, 4f, transform.position.z - 0.5f);
         plus.transform.localScale = Vector3.zero;
-        plus.transform.DOScale(new Vector3(1.0f, 1.0f, 1.0f), 0.3f).SetEase(Ease.OutBack);
+        plus.transform.DOScale(Vector3.one, 0.3f).SetEase(Ease.OutBack);
         plus.transform.DOBlendableMoveBy(Vector3.up * 2f, 1f).SetEase(Ease.OutBack);
         plus.text = "+" + GameStats.combo;
         plus.DOFade(0, 0.3f).SetDelay(0.5f);

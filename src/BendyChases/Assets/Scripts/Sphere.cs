@@ -137,7 +137,7 @@ public class Sphere : MonoBehaviour
         }
         else if (other.gameObject.layer == 14 && !isReleased) // Hit an obstacle gap hole
         {
-            FallToGap(other.gameObject.transform.position);
+            FallToGap(other.transform.position);
             snake.HitObstacle();
         }
     }
@@ -304,7 +304,7 @@ public class Sphere : MonoBehaviour
         coll.enabled = false;
         rigid.useGravity = false;
         rigid.isKinematic = true;
-        transform.DOLocalMove(Vector3.zero + toStick.up * 2f + toStick.forward * 2.5f, 0.2f);
+        transform.DOLocalMove(toStick.up * 2f + toStick.forward * 2.5f, 0.2f);
     }
 
     public void Explode()
