@@ -456,9 +456,9 @@ public class GamePlay : MonoBehaviour {
             return;
         }
         if (player.followCam) {
-            Vector3 vector = new Vector3(0f, 2.5f, 0f);
-            vector.z = -6f + player.transform.position.z;
-            mainCamera.transform.position = Vector3.MoveTowards(mainCamera.transform.position, vector, followSpeed * Time.smoothDeltaTime);
+            Vector3 cameraTarget = new Vector3(0f, 2.5f, 0f);
+            cameraTarget.z = -6f + player.transform.position.z;
+            mainCamera.transform.position = Vector3.MoveTowards(mainCamera.transform.position, cameraTarget, followSpeed * Time.smoothDeltaTime);
         }
 
         touchPosition = Vector3.one;

@@ -29,13 +29,13 @@ public class GravityAttractor : MonoBehaviour
 
     void Update()
     {
-        foreach (var p in affectedSpheres)
+        foreach (var sphere in affectedSpheres)
         {
-            if (p != null)
+            if (sphere != null)
             {
                 //Simple gravity attraction calculations
-                Vector3 direction = transform.position - p.transform.position;
-                p.rigid.AddForce(strengthOfAttraction * direction, ForceMode.Acceleration);
+                Vector3 direction = transform.position - sphere.transform.position;
+                sphere.rigid.AddForce(strengthOfAttraction * direction, ForceMode.Acceleration);
             }
         }
     }

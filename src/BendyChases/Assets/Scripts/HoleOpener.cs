@@ -20,20 +20,20 @@ public class HoleOpener : MonoBehaviour
 
     public void Animate()
     {
-        float a = Random.Range(0.2f, 0.5f);
-        float b = Random.Range(1f, 2f);
-        float c = Random.Range(0, 0.25f);
+        float moveTime = Random.Range(0.2f, 0.5f);
+        float openTime = Random.Range(1f, 2f);
+        float closedTime = Random.Range(0, 0.25f);
         sequence = DOTween.Sequence();
-        sequence.Append(lid1.DOScaleX(0f, a));
-        sequence.Join(lid1.DOLocalMoveX(-0.7f, a));
-        sequence.Join(lid2.DOScaleX(0f, a));
-        sequence.Join(lid2.DOLocalMoveX(0.7f, a));
-        sequence.AppendInterval(b);
-        sequence.Append(lid1.DOScaleX(0.52f, a));
-        sequence.Join(lid1.DOLocalMoveX(-0.26f, a));
-        sequence.Join(lid2.DOScaleX(0.52f, a));
-        sequence.Join(lid2.DOLocalMoveX(0.26f, a));
-        sequence.AppendInterval(c);
+        sequence.Append(lid1.DOScaleX(0f, moveTime));
+        sequence.Join(lid1.DOLocalMoveX(-0.7f, moveTime));
+        sequence.Join(lid2.DOScaleX(0f, moveTime));
+        sequence.Join(lid2.DOLocalMoveX(0.7f, moveTime));
+        sequence.AppendInterval(openTime);
+        sequence.Append(lid1.DOScaleX(0.52f, moveTime));
+        sequence.Join(lid1.DOLocalMoveX(-0.26f, moveTime));
+        sequence.Join(lid2.DOScaleX(0.52f, moveTime));
+        sequence.Join(lid2.DOLocalMoveX(0.26f, moveTime));
+        sequence.AppendInterval(closedTime);
         sequence.SetLoops(-1);
     }
 }

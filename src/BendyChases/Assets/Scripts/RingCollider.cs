@@ -6,21 +6,21 @@ public class RingCollider : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        var p = other.gameObject.GetComponent<Sphere>();
+        var sphere = other.gameObject.GetComponent<Sphere>();
 
-        if (p.exploded)
+        if (sphere.exploded)
             return;
 
-        if (Vector3.Distance(p.transform.position, ringBase.ring.position) < 2.5f)
+        if (Vector3.Distance(sphere.transform.position, ringBase.ring.position) < 2.5f)
         {
             GamePlay.Instance.player.HitRingIn();
-            ringBase.Hit(p.transform.position);
-            p.ExplodeIn(missed: false);
+            ringBase.Hit(sphere.transform.position);
+            sphere.ExplodeIn(missed: false);
         }
         else
         {
             GamePlay.Instance.player.MissRingIn();
-            p.ExplodeIn(missed: true);
+            sphere.ExplodeIn(missed: true);
         }
     }
 }

@@ -49,37 +49,37 @@ public class Rings : MonoBehaviour
     public void AddSideRotation()
     {
         sideRotation = true;
-        float t = Random.Range(2f, 4f);     // time
-        float v = Random.Range(10f, 25f);   // angle
+        float time = Random.Range(2f, 4f);
+        float angle = Random.Range(10f, 25f);
         if (index == 1 || index == 3)
-            v = Random.Range(5f, 15f);
+            angle = Random.Range(5f, 15f);
         var r = rotator.localRotation;
-        r.eulerAngles = new Vector3(0, -v, 0);
+        r.eulerAngles = new Vector3(0, -angle, 0);
         rotator.localRotation = r;
         if (Random.Range(0, 2) == 0)
         {
-            rotator.DOLocalRotate(new Vector3(0, v, 0), t, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
+            rotator.DOLocalRotate(new Vector3(0, angle, 0), time, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
         }
         else
         {
-            rotator.DOLocalRotate(new Vector3(0, v, 0), t, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
+            rotator.DOLocalRotate(new Vector3(0, angle, 0), time, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
         }
     }
 
     public void AddSideZRotation() // Z
     {
-        float t = Random.Range(1.5f, 3f);     // time
-        float v = Random.Range(10f, 25f);   // angle
+        float time = Random.Range(1.5f, 3f);
+        float angle = Random.Range(10f, 25f);
         var r = rotator.localRotation;
-        r.eulerAngles = new Vector3(0, 0, -v);
+        r.eulerAngles = new Vector3(0, 0, -angle);
         rotator.localRotation = r;
         if (Random.Range(0, 2) == 0)
         {
-            rotator.DOLocalRotate(new Vector3(0, 0, v), t, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
+            rotator.DOLocalRotate(new Vector3(0, 0, angle), time, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
         }
         else
         {
-            rotator.DOLocalRotate(new Vector3(0, 0, v), t, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
+            rotator.DOLocalRotate(new Vector3(0, 0, angle), time, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear);
         }
     }
 
@@ -89,29 +89,29 @@ public class Rings : MonoBehaviour
             return;
         if (index == 1 || index == 3)
         {
-            var t = Random.Range(5f, 10f);
-            var d1 = Random.Range(0f, 360f);
+            var time = Random.Range(5f, 10f);
+            var angle = Random.Range(0f, 360f);
             bool front = Random.Range(0, 2) == 0;
             if (front)
-                d1 = Random.Range(45f, 135f);
+                angle = Random.Range(45f, 135f);
             else
-                d1 = Random.Range(-45f, -135f);
+                angle = Random.Range(-45f, -135f);
             ring.localRotation = Quaternion.Euler(0, !front ? -90 : 90, 0);
-            ring.DOLocalRotate(new Vector3(0f, d1, 0f), t, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
+            ring.DOLocalRotate(new Vector3(0f, angle, 0f), time, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
         }
         else
         {
             if (Random.Range(0, 2) == 0)
             {
-                var t = Random.Range(5f, 10f);
-                var d1 = Random.Range(0, 2) != 0 ? -360f : 360f;
-                ring.DOLocalRotate(new Vector3(0f, d1, 0f), t, RotateMode.LocalAxisAdd).SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear);
+                var time = Random.Range(5f, 10f);
+                var angle = Random.Range(0, 2) != 0 ? -360f : 360f;
+                ring.DOLocalRotate(new Vector3(0f, angle, 0f), time, RotateMode.LocalAxisAdd).SetLoops(-1, LoopType.Incremental).SetEase(Ease.Linear);
             }
             else
             {
-                var t = Random.Range(5f, 10f);
-                var d1 = Random.Range(0f, 360f);
-                ring.DOLocalRotate(new Vector3(0f, d1, 0f), t, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
+                var time = Random.Range(5f, 10f);
+                var angle = Random.Range(0f, 360f);
+                ring.DOLocalRotate(new Vector3(0f, angle, 0f), time, RotateMode.Fast).SetLoops(-1, LoopType.Yoyo).SetEase(Ease.InOutSine);
             }
         }
     }
