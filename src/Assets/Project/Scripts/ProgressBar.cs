@@ -110,12 +110,12 @@ public class ProgressBar : MonoBehaviour
     public void UpdateSeparators()
     {
         float pos = -90f;
-        float one  = 180f / GameStats.spawnCounterMax;
+        float sectionWidth = 180f / GameStats.spawnCounterMax;
         for (int i = 0; i < separators.Length; i++)
         {
             if (i < GameStats.spawnCounterMax)
             {
-                pos += one;
+                pos += sectionWidth;
                 separators[i].gameObject.SetActive(true);
                 separators[i].anchoredPosition = new Vector2(pos, 0f);
             }
@@ -169,8 +169,8 @@ public class ProgressBar : MonoBehaviour
 
         deadFlag.gameObject.SetActive(GameStats.spawnDead != 0);
 
-        float one  = 180f / GameStats.spawnCounterMax;
-        float to = -90f + GameStats.spawnDead * one;
+        float sectionWidth = 180f / GameStats.spawnCounterMax;
+        float to = -90f + GameStats.spawnDead * sectionWidth;
 
         deadFlag.anchoredPosition = new Vector2(to, 0f);
     }
