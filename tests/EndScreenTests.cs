@@ -38,6 +38,8 @@ public class EndScreenTests
     {
         Game.Start();
         LoseOnFirstPlatform();
+        Game.Run("click EndGame Retry");
+        LoseOnFirstPlatform(); // the first end screen's radial runs out meanwhile
         Game.Run("frames 250");
         Assert.True(Engine.Find("WatchButton").activeSelf);
         Game.Run("frames 60");

@@ -20,6 +20,7 @@ public class ReviveButton : MonoBehaviour
 
         watchButton.SetActive(true);
 
+        radial.DOKill(); // an earlier screen's countdown would hide this one's button
         radial.fillAmount = 1f;
         toReviveTween = radial.DOFillAmount(0f, 5f).SetEase(Ease.Linear).OnComplete(ReviveWatchInvalidate);
     }
