@@ -51,10 +51,15 @@ public static class VoodooSauce
         onClosed?.Invoke();
     }
 
+    // Only a test's own call sets this: the player then closes the next rewarded video before its end.
+    public static bool closesNextVideoEarlyForTest;
+
     public static void ShowRewardedVideo(Action<bool> onClosed)
     {
-        Say("rewarded video watched");
-        onClosed?.Invoke(true);
+        bool watched = !closesNextVideoEarlyForTest;
+        closesNextVideoEarlyForTest = false;
+        Say(watched ? "rewarded video watched" : "rewarded video closed early");
+        onClosed?.Invoke(watched);
     }
 
     public static void ShowCrossPromo(Action<object> onShown = null, Action onClosed = null) { Say("show cross promo"); onShown?.Invoke(null); }

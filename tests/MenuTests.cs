@@ -14,7 +14,11 @@ public class MenuTests
         Game.Run("click Skins Set Skin3");
         Assert.Equal(0, Main.skin);
 
-        Assert.Contains("JavaInf: video ad", Game.Run("click Skins SetWatchRV Skin4"));
+        VoodooSauce.closesNextVideoEarlyForTest = true;
+        Assert.Contains("closed early", Game.Run("click Skins SetWatchRV Skin4"));
+        Assert.True(Game.Find<SkinsButton>("Skin4").isLocked);
+        Assert.Equal(0, Main.skin);
+        Assert.Contains("rewarded video watched", Game.Run("click Skins SetWatchRV Skin4"));
         Assert.Equal(3, Main.skin);
         Assert.True(Game.Find<UnityEngine.UI.Image>("Skin4Setter").enabled == false && !Game.Find<SkinsButton>("Skin4").isLocked);
         Game.Run("click Skins ActivateBackground");

@@ -117,11 +117,16 @@ public class SkinsUI : MonoBehaviour
 
     public void SetWatchRV(SkinsButton button)
     {
-        JavaInf.ShowVideoAd("VIDEO_AD_1");
         Debug.Log("system.out SkinsUI SetWatchRV button.............." + button);
 
-        button.Unlock();
-        Set(button);
+        VoodooSauce.ShowRewardedVideo((bool success) =>
+        {
+            if (success)
+            {
+                button.Unlock();
+                Set(button);
+            }
+        });
     }
 
     public void BgSet(BackgroundButton button)
@@ -141,11 +146,16 @@ public class SkinsUI : MonoBehaviour
 
     public void BgSetWatchRV(BackgroundButton button)
     {
-        JavaInf.ShowVideoAd("VIDEO_AD_1");
         Debug.Log("system.out SkinsUI BgSetWatchRV button.............." + button);
 
-        button.Unlock();
-        BgSet(button);
+        VoodooSauce.ShowRewardedVideo((bool success) =>
+        {
+            if (success)
+            {
+                button.Unlock();
+                BgSet(button);
+            }
+        });
     }
 
     public void Back()
