@@ -27,7 +27,9 @@ public class MenuTests
         Game.Run("click Skins BgSetWatchRV Background3");
         Assert.Equal(2, Main.background);
 
+        Material worn = GamePlay.Instance.sphereColorMaterial;
         Assert.Contains("open menu", Game.Run("click Skins Back"));
+        Assert.True(worn == null);
         Assert.Equal("Skin Gold", GamePlay.Instance.allSpheres[0].mesh.material.name);
         Assert.Equal(GameStats.color, GamePlay.Instance.platform.meshes[0].material.color);
         Assert.Equal("Background 3", Game.Find<SpriteRenderer>("Background").sprite.name);

@@ -74,6 +74,7 @@ public class GamePlay : MonoBehaviour {
     }
 
     public void UpdateSkin() {
+        Destroy(sphereColorMaterial); // the last skin's copy: all that wore it get the new one below
         sphereColorMaterial = new Material(skins[Main.skin]);
         normalColor = sphereColorMaterial.color;
         normalColorOrigin = normalColor;
